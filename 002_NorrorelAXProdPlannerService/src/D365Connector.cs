@@ -1,6 +1,5 @@
 using Norrorel.AX.ProdPlanner.Contracts;
 using Norrorel.AX.ProdPlanner.Service.OAuth;
-using Norrorel.AX.ProdPlanner.Settings;
 using log4net;
 using System.Net.Http.Headers;
 using System.Text;
@@ -195,7 +194,7 @@ namespace Norrorel.AX.ProdPlanner.Service
                 // catch logs and rethrows.
                 postTask.Wait();
 
-                if (postTask.IsCompletedSuccessfully)
+                if (postTask.Status == TaskStatus.RanToCompletion)
                 {
                     using (StreamReader reader = new StreamReader(postTask.Result.Content.ReadAsStream()))
                     {
@@ -585,7 +584,7 @@ namespace Norrorel.AX.ProdPlanner.Service
         }
 
         /// <summary>
-        /// Posts to changeBatchSize and returns the Released flag of the order that comes back, so
+        /// Posts to checkReleaseCode and returns the Released flag of the order that comes back, so
         /// an empty body throws here.
         /// </summary>
         public bool CheckReleaseCode(List<ProductionOrder> prodOrders, out Response axResponse)
@@ -600,7 +599,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             var s = new System.Diagnostics.Stopwatch();
             s.Start();
 
-            ProductionOrder? checkRes = ExecutePostRequest<ProductionOrder>("changeBatchSize", jsonContent);
+            ProductionOrder? checkRes = ExecutePostRequest<ProductionOrder>("checkReleaseCode", jsonContent);
 
             axResponse = ExecutePostRequest<Response>("getResponse", emptyContent);
 

@@ -253,6 +253,34 @@ namespace Norrorel.AX.ProdPlanner.Service
             return prodOrder.ProdOrderList;
         }
 
+        public Task<List<Mixer>> ReadMixersForUserAsync(string userId)
+        {
+            return Task.FromResult(ReadMixersForUser(userId));
+        }
+
+        /// <summary>
+        /// Runs the blocking read on a worker thread, so its sleep does not hold the caller.
+        /// </summary>
+        public Task<List<ProductionOrder>> ReadProdOrders(DateTime now, bool readLines)
+        {
+            return Task.Run(() => ReadProdOrders(now, readLines, out Response axResponse));
+        }
+
+        /// <summary>
+        /// The production calendar is the one of mixer "2".
+        /// </summary>
+        public Task<List<WorkingDay>> ReadWorkingTimeAsync(DateTime now)
+        {
+            return Task.FromResult(GetResWorkingTime(now));
+        }
+
+        public bool DeleteProductionOrder(string orderId, out Response axResponse)
+        {
+            axResponse = new Response();
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"DeleteProductionOrder {orderId}" });
+            return true;
+        }
+
         public bool SaveProdOrders(List<ProductionOrder> prodOrders)
         {
 

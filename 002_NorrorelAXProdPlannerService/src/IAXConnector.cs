@@ -1,7 +1,4 @@
 using Norrorel.AX.ProdPlanner.Contracts;
-using Norrorel.AX.ProdPlanner.Service.Code.DataMappers.InputMappers;
-using Norrorel.AX.ProdPlanner.Service.Code.Helpers;
-using Norrorel.AX.ProdPlanner.Service.ODataClient;
 using log4net;
 using System.Text.Json;
 using static Norrorel.AX.ProdPlanner.Service.OAuth.OAuthService;

@@ -1,4 +1,3 @@
-using DevExpress.Skins;
 
 #pragma warning disable CS1591
 

@@ -1,5 +1,4 @@
 using Norrorel.AX.ProdPlanner.Service.Code.CustomJsonConverters;
-using Norrorel.AX.ProdPlanner.Settings;
 using System.Net;
 using System.Text.Json;
 using System.Text.Json.Serialization;
