@@ -13,9 +13,7 @@
  using System.Web;
  using System.Windows.Forms;
 
- using DevExpress.Data.Filtering;
  using DevExpress.Utils;
- using DevExpress.Utils.Extensions;
  using DevExpress.XtraEditors;
  using DevExpress.XtraLayout;
  using DevExpress.XtraLayout.Utils;
@@ -23,7 +21,6 @@
 
  using Microsoft.Web.WebView2.Core;
 
- using Norrorel.AX.ProdPlanner.DataAccess.Contracts.DataClients;
  using Norrorel.AX.ProdPlanner.DataAccess.Contracts.Models;
  using Norrorel.AX.ProdPlanner.DataAccess.Contracts.Models.Extensions;
  using Norrorel.AX.ProdPlanner.Utils;

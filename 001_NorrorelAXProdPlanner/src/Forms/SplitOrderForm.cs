@@ -1,5 +1,4 @@
 using Norrorel.AX.ProdPlanner.Presenter;
-using Norrorel.AX.ProdPlanner.Repository;
 using Norrorel.AX.ProdPlanner.Resources;
 using Norrorel.AX.ProdPlanner.Utils;
 using DevExpress.XtraEditors;

@@ -102,7 +102,7 @@ namespace Norrorel.AX.ProdPlanner.Presenter
                 }
 
                 // One info message is added per moved order, showing its new start.
-                mView.Messages.Add(new OutputMessage() { ErrorLevel = ErrorLevel.Info, Message = string.Format("Order {0} changed to {1}", o.OrderId, o.StartDate.ToString()) });
+                mView.Messages.Add(new OutputMessage() { ErrorLevel = (int)ErrorLevel.Info, Message = string.Format("Order {0} changed to {1}", o.OrderId, o.StartDate.ToString()) });
             }
         }
 
@@ -412,7 +412,7 @@ namespace Norrorel.AX.ProdPlanner.Presenter
             {
                 if (orders[i].ItemId != orders[i + 1].ItemId || orders[i].BatchId != orders[i + 1].BatchId || orders[i].SizeId != orders[i + 1].SizeId || orders[i].MixerId != orders[i + 1].MixerId)
                 {
-                    mView.Messages.Add(new OutputMessage { ErrorLevel = ErrorLevel.Error, Message = string.Format(GeneralResources.MessageCanNotGroup, orders[i].OrderId, orders[i + 1].OrderId) });
+                    mView.Messages.Add(new OutputMessage { ErrorLevel = (int)ErrorLevel.Error, Message = string.Format(GeneralResources.MessageCanNotGroup, orders[i].OrderId, orders[i + 1].OrderId) });
                     return false;
                 }
             }
