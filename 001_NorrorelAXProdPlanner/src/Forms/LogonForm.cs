@@ -294,7 +294,7 @@ internal sealed class LogonForm : XtraForm
                             Address = azureB2CTokenUri,
                             ClientId = clientId,
                             Code = authorizationCode,
-                            RedirectUri = SubscriptionParameters.B2CRedirectUri
+                            RedirectUri = sRedirecUri
                         };
                         TokenResponse tokenResponse = await client.RequestAuthorizationCodeTokenAsync(requester);
 
