@@ -3,23 +3,34 @@
 using System;
 using System.IO;
 using System.Net;
+using System.Linq;
 using System.Text;
+using System.Text.RegularExpressions;
 using System.Threading.Tasks;
+using System.Web;
 
 namespace Norrorel.StandIn
 {
     public sealed class StandInServer : IDisposable
     {
         private readonly HttpListener listener = new HttpListener();
+        private static readonly Regex DirectoryToken = new Regex(@"^/[^/]+/oauth2/token$", RegexOptions.IgnoreCase);
         private readonly SignInService signIn = new SignInService();
+        private readonly ErpService erp;
 
-        public StandInServer(int port)
+        /// <summary>
+        /// The ERP accepts a token only for the given client id and secret; its data come from dataFile.
+        /// </summary>
+        public StandInServer(int port, string clientId, string clientSecret, string dataFile)
         {
+            erp = new ErpService(clientId, clientSecret, dataFile);
             BaseAddress = $"http://127.0.0.1:{port}/";
             listener.Prefixes.Add(BaseAddress);
         }
 
         public string BaseAddress { get; }
+
+        public int TokenRequests { get { return erp.TokenRequests; } }
 
         public void Start()
         {
@@ -45,7 +56,10 @@ namespace Norrorel.StandIn
             try
             {
                 string path = request.Url.AbsolutePath;
+                string method = path.Substring(path.LastIndexOf('/') + 1);
                 if (path.StartsWith("/subscription/", StringComparison.OrdinalIgnoreCase)) reply = Subscription.Refuse(request);
+                else if (DirectoryToken.IsMatch(path)) reply = erp.Token(HttpUtility.ParseQueryString(body));
+                else if (request.HttpMethod == "POST" && ErpService.Methods.Contains(method)) reply = erp.Handle(method, request.Headers["Authorization"], body);
                 else reply = signIn.Handle(request, body) ?? Reply.Html(404, "<h1>Not found</h1><p>" + WebUtility.HtmlEncode(path) + "</p>");
             }
             catch (Exception ex)

@@ -24,7 +24,7 @@ namespace Norrorel.AX.ProdPlanner.Tests
             probe.Start();
             int port = ((IPEndPoint)probe.LocalEndpoint).Port;
             probe.Stop();
-            var server = new StandInServer(port);
+            var server = new StandInServer(port, "prodplanner", "stand-in-secret", System.IO.Path.Combine(AppDomain.CurrentDomain.BaseDirectory, "erp-data.json"));
             server.Start();
             string address = server.BaseAddress;
             SubscriptionParameters.B2CBaseUri = address + "{1}/oauth2/v2.0/authorize?p={0}";
