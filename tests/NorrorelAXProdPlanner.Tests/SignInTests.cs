@@ -60,6 +60,24 @@ namespace Norrorel.AX.ProdPlanner.Tests
         static string Header(Form form) => Ui.Find<LabelControl>(form, "lblInvalidLoginHeader").Text;
 
         [Fact]
+        public void StartShowsTheSignInDialogAndEndsWhenItIsClosed() => Ui.Run(() =>
+        {
+            using (StartServices())
+            {
+                Settings.AppSettings = new ApplicationSettings();
+                bool shown = false;
+                Ui.OnDialog<LogonForm>(logon =>
+                {
+                    shown = true;
+                    logon.DialogResult = DialogResult.Cancel;
+                });
+                typeof(LogonForm).Assembly.EntryPoint.Invoke(null, null);
+                Assert.True(shown);
+                Assert.Empty(Application.OpenForms.OfType<PlanOrdersForm>());
+            }
+        });
+
+        [Fact]
         public void SignInEndsInTheLicenceRefusal() => Ui.Run(() =>
         {
             using (StartServices())
