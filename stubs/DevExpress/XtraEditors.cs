@@ -235,8 +235,6 @@ namespace DevExpress.XtraEditors
             }
         }
 
-        public object EditValue { get { int i = SelectedIndex; return i < 0 ? null : Properties.Items[i].Value; } }
-
         internal void CreateButtons()
         {
             Controls.Clear();

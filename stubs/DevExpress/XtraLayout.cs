@@ -63,7 +63,6 @@ namespace DevExpress.XtraLayout
         Size minSize;
 
         public string Name { get; set; }
-        public string Text { get; set; }
         public bool TextVisible { get; set; } = true;
         public Point Location { get; set; }
         public Size Size { get; set; }

@@ -99,7 +99,6 @@ namespace DevExpress.XtraScheduler
         public SchedulerDataStorage Storage { get; set; } = new SchedulerDataStorage();
         public List<Appointment> SelectedAppointments { get; } = new List<Appointment>();
 
-        public event EventHandler SelectionChanged;
         public event EventHandler<AppointmentFormEventArgs> EditAppointmentFormShowing;
 
         /// <summary>
@@ -116,10 +115,9 @@ namespace DevExpress.XtraScheduler
             if (!add) SelectedAppointments.Clear();
             if (appointment != null && !SelectedAppointments.Contains(appointment)) SelectedAppointments.Add(appointment);
             Invalidate();
-            SelectionChanged?.Invoke(this, EventArgs.Empty);
         }
 
-        public Appointment AppointmentAt(Point point)
+        private Appointment AppointmentAt(Point point)
         {
             return drawn.LastOrDefault(d => d.bounds.Contains(point)).appointment;
         }

@@ -15,13 +15,9 @@ namespace Microsoft.Web.WebView2.Core
 {
     public class CoreWebView2Environment
     {
-        CoreWebView2Environment(string userDataFolder) { UserDataFolder = userDataFolder; }
-
-        public string UserDataFolder { get; }
-
         public static Task<CoreWebView2Environment> CreateAsync(string browserExecutableFolder = null, string userDataFolder = null, object options = null)
         {
-            return Task.FromResult(new CoreWebView2Environment(userDataFolder));
+            return Task.FromResult(new CoreWebView2Environment());
         }
     }
 
@@ -39,15 +35,12 @@ namespace Microsoft.Web.WebView2.Core
 
         internal CoreWebView2(WinForms.WebView2 view) { this.view = view; }
 
-        public string Source { get; private set; }
-
         /// <summary>
         /// Only the latest navigation shows its page; an earlier one still loading is dropped.
         /// </summary>
         public async void Navigate(string uri)
         {
             int current = ++navigation;
-            Source = uri;
             view.RaiseNavigationStarting(new CoreWebView2NavigationStartingEventArgs(uri));
             string html;
             Uri location = null;
