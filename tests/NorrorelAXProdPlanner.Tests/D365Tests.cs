@@ -200,16 +200,7 @@ namespace Norrorel.AX.ProdPlanner.Tests
         [Fact]
         public void MainWindowPlansOnTheErp() => Ui.Run(() =>
         {
-            var options = Options();
-            var form = PlannerTests.OpenPlanner(new TenantInfo
-            {
-                Name = "D365",
-                D365ActiveDirectoryClientAppId = options.D365ActiveDirectoryClientAppId,
-                D365ActiveDirectoryClientAppSecret = options.D365ActiveDirectoryClientAppSecret,
-                D365ActiveDirectoryTenant = options.D365ActiveDirectoryTenant,
-                D365ActiveDirectoryResource = options.D365ActiveDirectoryResource,
-                D365ProdPlannerServicePath = options.D365ProdPlannerServicePath,
-            });
+            var form = PlannerTests.OpenPlanner(new TenantInfo { Name = "D365", D365 = Options() });
             var scheduler = PlannerTests.Scheduler(form);
             Assert.Equal(new object[] { "M1", "M2", "M3" }, scheduler.Storage.Resources.Select(r => r.Id));
             Assert.Equal("M2", scheduler.Storage.Appointments.Single(a => a.Subject == "P-1003").ResourceId);

@@ -60,16 +60,7 @@ namespace Norrorel.AX.ProdPlanner.Forms
             StartPosition = FormStartPosition.CenterScreen;
 
             BasePresenter.Settings = Utils.Settings.AppSettings;
-            BasePresenter.Service = string.IsNullOrWhiteSpace(tenant.D365ActiveDirectoryResource)
-                ? new DefaultConnector()
-                : new D365Connector(new ConnectionOptionsD365
-                {
-                    D365ActiveDirectoryClientAppId = tenant.D365ActiveDirectoryClientAppId,
-                    D365ActiveDirectoryClientAppSecret = tenant.D365ActiveDirectoryClientAppSecret,
-                    D365ActiveDirectoryTenant = tenant.D365ActiveDirectoryTenant,
-                    D365ActiveDirectoryResource = tenant.D365ActiveDirectoryResource,
-                    D365ProdPlannerServicePath = tenant.D365ProdPlannerServicePath
-                });
+            BasePresenter.Service = tenant.D365 == null ? new DefaultConnector() : new D365Connector(tenant.D365);
 
             AddButton("btnRefresh", "Refresh", () => RefershOrders?.Invoke(this, EventArgs.Empty));
             AddButton("btnSave", "Save", () => SaveProdOrders?.Invoke(this, EventArgs.Empty));

@@ -1,4 +1,5 @@
 using System.Collections.Generic;
+using Norrorel.AX.ProdPlanner.Service;
 
 namespace Norrorel.AX.ProdPlanner.DataAccess.Contracts.Models
 {
@@ -14,16 +15,12 @@ namespace Norrorel.AX.ProdPlanner.DataAccess.Contracts.Models
     }
 
     /// <summary>
-    /// A tenant the user may plan for, with its D365 connection settings (blank when it has none).
+    /// A tenant the user may plan for, with its D365 connection settings (null when it has none).
     /// </summary>
     public class TenantInfo
     {
         public string Name { get; set; }
-        public string D365ActiveDirectoryClientAppId { get; set; }
-        public string D365ActiveDirectoryClientAppSecret { get; set; }
-        public string D365ActiveDirectoryTenant { get; set; }
-        public string D365ActiveDirectoryResource { get; set; }
-        public string D365ProdPlannerServicePath { get; set; }
+        public ConnectionOptionsD365 D365 { get; set; }
     }
 }
 
