@@ -3,7 +3,9 @@ using System.Collections.Generic;
 using System.Linq;
 using System.Reflection;
 using DevExpress.XtraEditors;
+using System.Windows.Forms;
 using Norrorel.AX.ProdPlanner.Contracts;
+using Norrorel.AX.ProdPlanner.Controls;
 using Norrorel.AX.ProdPlanner.DataAccess.Contracts.Models;
 using Norrorel.AX.ProdPlanner.Service;
 using Norrorel.StandIn;
@@ -212,6 +214,31 @@ namespace Norrorel.AX.ProdPlanner.Tests
 
             PlannerTests.Select(form, "P-1003");
             Assert.Throws<NotSupportedException>(() => PlannerTests.Click(form, "btnPrint"));
+        });
+
+        [Fact]
+        public void MovedOrdersAreSavedToTheErp() => Ui.Run(() =>
+        {
+            var form = PlannerTests.OpenPlanner(new TenantInfo { Name = "D365", D365 = Options() });
+            Ui.WaitFor(() => form.CalendarLastDate != default);
+            Assert.EndsWith($"Calendar: {DateTime.Today:d} - {DateTime.Today.AddDays(13):d}", Ui.Find<Label>(form, "lblStatus").Text);
+
+            PlannerTests.Select(form, "P-1001");
+            Ui.OnDialog<CreateGapForm>(gap =>
+            {
+                Ui.Find<RadioGroup>(gap, "rgNextPrev").SelectedIndex = 1;
+                Ui.Find<TimeSpanEdit>(gap, "timeSpanEdit").Text = "01:30";
+                Ui.Find<SimpleButton>(gap, "btnOk").PerformClick();
+            });
+            PlannerTests.Click(form, "btnMoveOrders");
+            var shown = form.Orders;
+            PlannerTests.Click(form, "btnSave");
+            Ui.WaitFor(() => form.Orders != shown && !form.ShowSplashScreen);
+
+            var starts = form.Orders.ToDictionary(o => o.OrderId, o => o.StartDate);
+            Assert.Equal(DateTime.Today.AddHours(7.5), starts["P-1001"]);
+            Assert.Equal(DateTime.Today.AddHours(9.5), starts["P-1002"]);
+            Assert.Equal(DateTime.Today.AddHours(7), starts["P-1003"]);
         });
     }
 }

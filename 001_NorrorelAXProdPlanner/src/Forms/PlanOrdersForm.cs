@@ -31,7 +31,7 @@ namespace Norrorel.AX.ProdPlanner.Forms
         private readonly PlanOrdersView presenter = new PlanOrdersView();
         private BindingList<ProductionOrder> orders = new BindingList<ProductionOrder>();
         private List<Mixer> mixers = new List<Mixer>();
-        private DateTime lastRefresh;
+        private DateTime lastRefresh, calendarFirst, calendarLast;
         private bool showSplash, blockedForRelease, stockForRelease;
 
         public event EventHandler Loadd365Settings;
@@ -104,8 +104,8 @@ namespace Norrorel.AX.ProdPlanner.Forms
         public IList<OutputMessage> Messages { get { return messages; } }
         public List<WorkingDay> Calendar { get; set; }
         public List<WorkingDay> HolidayWokingDays { get; set; }
-        public DateTime CalendarFirstDate { get; set; }
-        public DateTime CalendarLastDate { get; set; }
+        public DateTime CalendarFirstDate { get { return calendarFirst; } set { calendarFirst = value; ShowStatus(); } }
+        public DateTime CalendarLastDate { get { return calendarLast; } set { calendarLast = value; ShowStatus(); } }
         public List<string> LinkGroupIds { get; set; }
 
         public IList<ProductionOrder> Orders
@@ -213,6 +213,9 @@ namespace Norrorel.AX.ProdPlanner.Forms
             }
         }
 
+        /// <summary>
+        /// The orders the move shifts are marked to be saved.
+        /// </summary>
         private void MoveOrders()
         {
             var order = SelectedOrder();
@@ -220,8 +223,11 @@ namespace Norrorel.AX.ProdPlanner.Forms
             var args = new DelayOrderEventArgs { CurrentOrder = order };
             using (var form = new CreateGapForm(args))
             {
-                if (form.ShowDialog(this) == DialogResult.OK) DelayOrders?.Invoke(this, args);
+                if (form.ShowDialog(this) != DialogResult.OK) return;
             }
+            var starts = orders.ToDictionary(o => o, o => o.StartDate);
+            DelayOrders?.Invoke(this, args);
+            foreach (var moved in orders.Where(o => o.StartDate != starts[o])) moved.State = ChangeStatus.Changed;
         }
 
         /// <summary>
