@@ -5,7 +5,6 @@ using System.Reflection;
 using DevExpress.XtraEditors;
 using System.Windows.Forms;
 using Norrorel.AX.ProdPlanner.Contracts;
-using Norrorel.AX.ProdPlanner.Controls;
 using Norrorel.AX.ProdPlanner.DataAccess.Contracts.Models;
 using Norrorel.AX.ProdPlanner.Service;
 using Norrorel.StandIn;
@@ -224,13 +223,7 @@ namespace Norrorel.AX.ProdPlanner.Tests
             Assert.EndsWith($"Calendar: {DateTime.Today:d} - {DateTime.Today.AddDays(13):d}", Ui.Find<Label>(form, "lblStatus").Text);
 
             PlannerTests.Select(form, "P-1001");
-            Ui.OnDialog<CreateGapForm>(gap =>
-            {
-                Ui.Find<RadioGroup>(gap, "rgNextPrev").SelectedIndex = 1;
-                Ui.Find<TimeSpanEdit>(gap, "timeSpanEdit").Text = "01:30";
-                Ui.Find<SimpleButton>(gap, "btnOk").PerformClick();
-            });
-            PlannerTests.Click(form, "btnMoveOrders");
+            PlannerTests.MoveOrders(form, true, "01:30", false);
             var shown = form.Orders;
             PlannerTests.Click(form, "btnSave");
             Ui.WaitFor(() => form.Orders != shown && !form.ShowSplashScreen);

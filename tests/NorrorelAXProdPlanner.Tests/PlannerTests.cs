@@ -39,6 +39,21 @@ namespace Norrorel.AX.ProdPlanner.Tests
 
         internal static void Click(PlanOrdersForm form, string button) => Ui.Find<SimpleButton>(form, button).PerformClick();
 
+        /// <summary>
+        /// Moves the orders from the selected one on through the Move orders dialog.
+        /// </summary>
+        internal static void MoveOrders(PlanOrdersForm form, bool later, string time, bool allMixers)
+        {
+            Ui.OnDialog<CreateGapForm>(gap =>
+            {
+                Ui.Find<RadioGroup>(gap, "rgNextPrev").SelectedIndex = later ? 1 : 0;
+                Ui.Find<TimeSpanEdit>(gap, "timeSpanEdit").Text = time;
+                Ui.Find<CheckEdit>(gap, "chkAll").Checked = allMixers;
+                Ui.Find<SimpleButton>(gap, "btnOk").PerformClick();
+            });
+            Click(form, "btnMoveOrders");
+        }
+
         static ProductionOrder Order(PlanOrdersForm form, string id) => form.Orders.First(o => o.OrderId == id);
 
         static string[] MessageTexts(PlanOrdersForm form) => form.Messages.Select(m => m.Message).ToArray();
@@ -275,14 +290,7 @@ namespace Norrorel.AX.ProdPlanner.Tests
             var before = form.Orders.ToDictionary(o => o, o => o.StartDate);
 
             Select(form, "104");
-            Ui.OnDialog<CreateGapForm>(gap =>
-            {
-                Ui.Find<RadioGroup>(gap, "rgNextPrev").SelectedIndex = later ? 1 : 0;
-                Ui.Find<TimeSpanEdit>(gap, "timeSpanEdit").Text = "02:00";
-                Ui.Find<CheckEdit>(gap, "chkAll").Checked = allMixers;
-                Ui.Find<SimpleButton>(gap, "btnOk").PerformClick();
-            });
-            Click(form, "btnMoveOrders");
+            MoveOrders(form, later, "02:00", allMixers);
 
             var shift = TimeSpan.FromHours(later ? 2 : -2);
             var moved = form.Orders.Where(o => o.StartDate != before[o]).Select(o => o.OrderId).OrderBy(id => id).ToArray();
@@ -294,14 +302,7 @@ namespace Norrorel.AX.ProdPlanner.Tests
 
             // A movable order on another mixer moves only with all mixers.
             Order(form, "101").ProdStatus = (int)Enums.ProdStatus.Scheduled;
-            Ui.OnDialog<CreateGapForm>(gap =>
-            {
-                Ui.Find<RadioGroup>(gap, "rgNextPrev").SelectedIndex = later ? 1 : 0;
-                Ui.Find<TimeSpanEdit>(gap, "timeSpanEdit").Text = "01:00";
-                Ui.Find<CheckEdit>(gap, "chkAll").Checked = allMixers;
-                Ui.Find<SimpleButton>(gap, "btnOk").PerformClick();
-            });
-            Click(form, "btnMoveOrders");
+            MoveOrders(form, later, "01:00", allMixers);
             Assert.Equal(allMixers, Order(form, "101").StartDate != start.AddHours(3));
         });
     }
