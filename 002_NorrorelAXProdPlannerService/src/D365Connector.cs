@@ -185,7 +185,7 @@ namespace Norrorel.AX.ProdPlanner.Service
         /// </summary>
         private T? ExecutePostRequest<T>(string methodName, StringContent jsonContent)
         {
-            var client = GetClient();
+            using var client = GetClient();
 
             try
             {
@@ -196,7 +196,8 @@ namespace Norrorel.AX.ProdPlanner.Service
 
                 if (postTask.Status == TaskStatus.RanToCompletion)
                 {
-                    using (StreamReader reader = new StreamReader(postTask.Result.Content.ReadAsStream()))
+                    using HttpResponseMessage postResult = postTask.Result;
+                    using (StreamReader reader = new StreamReader(postResult.Content.ReadAsStream()))
                     {
                         string responseContent = reader.ReadToEnd();
 
@@ -222,11 +223,11 @@ namespace Norrorel.AX.ProdPlanner.Service
         /// </summary>
         private async Task<T?> ExecutePostRequestAsync<T>(string methodName, StringContent jsonContent)
         {
-            var client = GetClient();
+            using var client = GetClient();
 
             try
             {
-                HttpResponseMessage postResult = await client.PostAsync(GetRequestUri(methodName), jsonContent);
+                using HttpResponseMessage postResult = await client.PostAsync(GetRequestUri(methodName), jsonContent);
 
                 if (postResult.IsSuccessStatusCode)
                 {
@@ -374,7 +375,7 @@ namespace Norrorel.AX.ProdPlanner.Service
                 using var jsonContent = new StringContent(JsonSerializer.Serialize(new { prodOrder = prodOrder }), Encoding.UTF8, "application/json");
                 AXProdOrderReponse? ordersSaved = ExecutePostRequest<AXProdOrderReponse>("saveProdOrders", jsonContent);
 
-                if (ordersSaved != null)
+                if (ordersSaved?.ResponseMsg != null)
                 {
                     foreach (OutputMessage outputMessage in ordersSaved.ResponseMsg.Messages)
                     {
@@ -399,8 +400,8 @@ namespace Norrorel.AX.ProdPlanner.Service
         }
 
         /// <summary>
-        /// The service reply is discarded; the returned Response always holds one Info message, so
-        /// this path reports success unless the post throws.
+        /// The returned Response holds the service's messages; an Error among them makes the save
+        /// fail, otherwise "Order saved." is added.
         /// </summary>
         public bool SaveProdOrder(ProductionOrder prodOrder, out Response axResponse)
         {
@@ -411,16 +412,16 @@ namespace Norrorel.AX.ProdPlanner.Service
 
             using var jsonContent = new StringContent(JsonSerializer.Serialize(new { prodOrder = prodOrdersToSave }), Encoding.UTF8, "application/json");
 
-            ExecutePostRequest<AXProdOrderReponse>("saveProdOrders", jsonContent);
+            AXProdOrderReponse? orderSaved = ExecutePostRequest<AXProdOrderReponse>("saveProdOrders", jsonContent);
 
-            axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "Order saved." });
+            axResponse = orderSaved?.ResponseMsg ?? new Response();
 
             if (axResponse.ErrorLevel == ErrorLevel.Error)
             {
                 return false;
             }
 
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "Order saved." });
             logMan.Info($"Orders saved.");
             return true;
         }
@@ -490,8 +491,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             // A second round trip collects the messages the service kept from the group call.
             axResponse = ExecutePostRequest<Response>("getResponse", emptyContent);
 
-            // Elapsed.Seconds is the seconds part only, so a call that takes 75 s reports 15.
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = string.Format(Resource.MessageProdOrdersGrouped, prodOrders.Count.ToString(), s.Elapsed.Seconds.ToString()) });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = string.Format(Resource.MessageProdOrdersGrouped, prodOrders.Count.ToString(), ((int)s.Elapsed.TotalSeconds).ToString()) });
 
             return prodOrder.ProdOrderList[0];
         }
@@ -512,7 +512,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             axResponse = prodOrderResponse.ResponseMsg;
 
             s.Stop();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = string.Format(Resource.MessageProdOrdersUngrouped, prodOrderResponse.ProdOrders.Count.ToString(), s.Elapsed.Seconds.ToString()) });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = string.Format(Resource.MessageProdOrdersUngrouped, prodOrderResponse.ProdOrders.Count.ToString(), ((int)s.Elapsed.TotalSeconds).ToString()) });
 
             return prodOrderResponse.ProdOrders;
         }
@@ -535,7 +535,7 @@ namespace Norrorel.AX.ProdPlanner.Service
 
             axResponse = prodOrderResponse.ResponseMsg;
 
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = string.Format(Resource.MessageProdOrdersReleased, prodOrders.Count.ToString(), s.Elapsed.Seconds.ToString()) });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = string.Format(Resource.MessageProdOrdersReleased, prodOrders.Count.ToString(), ((int)s.Elapsed.TotalSeconds).ToString()) });
 
             return prodOrderResponse.ProdOrders;
         }
@@ -553,7 +553,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             ProductionOrder updateOrder = ExecutePostRequest<ProductionOrder>("getOrderWithLines", jsonContent);
             s.Stop();
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = string.Format(Resource.MessageProdLinesLoaded, order.OrderId, s.Elapsed.Seconds.ToString()) });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = string.Format(Resource.MessageProdLinesLoaded, order.OrderId, ((int)s.Elapsed.TotalSeconds).ToString()) });
 
             return updateOrder;
         }
@@ -623,7 +623,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             axResponse = prodOrderResponse.ResponseMsg;
 
             s.Stop();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = string.Format(Resource.MessageProdLinesLoaded, order.OrderId, s.Elapsed.Seconds.ToString()) });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = string.Format(Resource.MessageProdLinesLoaded, order.OrderId, ((int)s.Elapsed.TotalSeconds).ToString()) });
 
             return prodOrderResponse.ProdOrders[0];
         }

@@ -80,7 +80,7 @@ namespace Norrorel.AX.ProdPlanner.Tests
         }
 
         [Fact]
-        public void ErrorsFromTheErpMakeReadAndSaveThrow()
+        public void ErrorsFromTheErpFailReadAndSave()
         {
             var erp = Connector();
             var read = Assert.Throws<AggregateException>(() => erp.ReadProdOrders(DateTime.Now.AddDays(60), false).Result);
@@ -88,6 +88,9 @@ namespace Norrorel.AX.ProdPlanner.Tests
 
             var save = Assert.Throws<Exception>(() => erp.SaveProdOrders(new List<ProductionOrder> { new ProductionOrder { OrderId = "P-9999", State = ChangeStatus.Changed } }));
             Assert.Equal("Errors received from AX when saving production orders: Order P-9999 is unknown.", save.Message);
+
+            Assert.False(erp.SaveProdOrder(new ProductionOrder { OrderId = "P-9999" }, out Response response));
+            Assert.Equal("Order P-9999 is unknown.", response.Messages.Single().Message);
         }
 
         [Fact]

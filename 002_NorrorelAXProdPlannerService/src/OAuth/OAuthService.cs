@@ -55,14 +55,14 @@ namespace Norrorel.AX.ProdPlanner.Service.OAuth
             {
                 tenant += "/";
             }
-            var tmpClient = new HttpClient
+            using var tmpClient = new HttpClient
             {
                 BaseAddress = new Uri(tenant),
                 Timeout = TimeSpan.FromSeconds(10)
             };
 
             // Blocking send; a timeout or network failure throws instead of returning null.
-            HttpResponseMessage response = tmpClient.Send(postRequest);
+            using HttpResponseMessage response = tmpClient.Send(postRequest);
 
             OAuthToken? oAuthToken;
             // Only 200 is treated as success; any other status returns null, so callers must check
@@ -114,12 +114,12 @@ namespace Norrorel.AX.ProdPlanner.Service.OAuth
             {
                 tenant += "/";
             }
-            var tmpClient = new HttpClient
+            using var tmpClient = new HttpClient
             {
                 BaseAddress = new Uri(tenant),
                 Timeout = TimeSpan.FromSeconds(10)
             };
-            var resultMsg = await tmpClient.SendAsync(postRequest);            
+            using var resultMsg = await tmpClient.SendAsync(postRequest);            
 
             _ = resultMsg.EnsureSuccessStatusCode();
             string res = await resultMsg.Content.ReadAsStringAsync();
