@@ -214,6 +214,11 @@ namespace Norrorel.AX.ProdPlanner.Tests
             Assert.True(form.IsBlockedForRelease);
             Assert.Equal("Order P-1004: item FG-300 has no release code.", form.Messages.Last().Message);
 
+            PlannerTests.Select(form, "P-1001", "P-1002");
+            PlannerTests.Click(form, "btnReloadBOM");
+            Assert.Equal(3, form.Orders.Single(o => o.OrderId == "P-1001").Lines.Count);
+            Assert.Equal(2, form.Messages.Count(m => m.Message == "MySQL data has been updated"));
+
             PlannerTests.Select(form, "P-1003");
             Assert.Throws<NotSupportedException>(() => PlannerTests.Click(form, "btnPrint"));
         });

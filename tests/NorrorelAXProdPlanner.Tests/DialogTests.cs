@@ -1,5 +1,6 @@
 using System;
 using System.IO;
+using System.Linq;
 using System.Windows.Forms;
 using DevExpress.XtraEditors;
 using DevExpress.XtraScheduler;
@@ -126,6 +127,29 @@ namespace Norrorel.AX.ProdPlanner.Tests
             about.Show();
             Assert.Equal("About Norrorel AX Production Planner", about.Text);
             Assert.Contains(about.Controls.Find("labelVersion", true), c => c.Text == "Version: 1.0.0.0");
+        });
+
+        [Fact]
+        public void AFailedUpdateDownloadIsShownAndClosesTheUpdateDialog() => Ui.Run(() =>
+        {
+            // As at the start; outside an installed build every download fails.
+            Velopack.VelopackApp.Build().Run();
+            var release = new Velopack.VelopackAsset { PackageId = "NorrorelAXProdPlanner", Version = Velopack.SemanticVersion.Parse("9.0.0"), FileName = "NorrorelAXProdPlanner-9.0.0-full.nupkg" };
+            string shown = null;
+            var timer = new Timer { Interval = 50 };
+            timer.Tick += (o, e) =>
+            {
+                var box = Application.OpenForms.Cast<Form>().FirstOrDefault(f => f.Visible && !(f is UpdateForm));
+                if (box == null) return;
+                timer.Dispose();
+                shown = box.Text;
+                box.Close();
+            };
+            timer.Start();
+            var update = new UpdateForm("http://127.0.0.1:9/updates/", "1.0.0", "9.0.0", new Velopack.UpdateInfo(release, false, null, new Velopack.VelopackAsset[0]));
+            update.Show();
+            Ui.WaitFor(() => !update.Visible, 10000);
+            Assert.Equal("Production Planner Update", shown);
         });
     }
 }

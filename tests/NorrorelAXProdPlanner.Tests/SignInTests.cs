@@ -127,7 +127,7 @@ namespace Norrorel.AX.ProdPlanner.Tests
         });
 
         [Fact]
-        public void RefusedTokenRequestIsNoSignIn() => Ui.Run(() =>
+        public void RefusedTokenRequestIsShownAndNoSignIn() => Ui.Run(() =>
         {
             using (var services = StartServices())
             {
@@ -136,8 +136,8 @@ namespace Norrorel.AX.ProdPlanner.Tests
                 // The token request now names another redirect URI than the authorize request did.
                 SubscriptionParameters.B2CRedirectUri = services.BaseAddress + "{0}/signin-call";
                 Click(signIn);
-                try { Ui.WaitFor(() => Header(logon) != "" || logon.DialogResult == DialogResult.OK, 3000); }
-                catch (TimeoutException) { }
+                Ui.WaitFor(() => Header(logon) == "Authorization error.");
+                Assert.Equal("The redirect_uri does not match the authorize request.", Ui.Find<LabelControl>(logon, "lblInvalidLogin").Text);
                 Assert.Equal("", logon.CurrentUserEmail);
                 Assert.Null(logon.Entitlement);
                 Assert.NotEqual(DialogResult.OK, logon.DialogResult);

@@ -207,7 +207,7 @@ internal sealed class LogonForm : XtraForm
         string loginHint = Settings.AppSettings.UserOptions.Email;
         if (!string.IsNullOrWhiteSpace(loginHint))
         {
-            link += "&login_hint=" + loginHint;
+            link += "&login_hint=" + Uri.EscapeDataString(loginHint);
         }
 
         // The WebView2 environment and the NavigationStarting handler are set up only on the first
@@ -300,11 +300,12 @@ internal sealed class LogonForm : XtraForm
 
                         //https://docs.microsoft.com/en-us/dotnet/api/system.identitymodel.tokens.jwt.jwtsecuritytokenhandler
                         var handler = new JwtSecurityTokenHandler();
-                        JwtSecurityToken jsonToken = handler.ReadJwtToken(tokenResponse.IdentityToken);
+                        // A refused or failed token request brings no ID token to read.
+                        JwtSecurityToken jsonToken = tokenResponse.IsError ? null : handler.ReadJwtToken(tokenResponse.IdentityToken);
                         bool nonceValid = true;
 
                         // Claims are found by their exact type name. Only the first match is used.
-                        var tokenNonceClaim = jsonToken.Claims.Where(t => t.Type.Equals("nonce")).FirstOrDefault();
+                        var tokenNonceClaim = jsonToken?.Claims.Where(t => t.Type.Equals("nonce")).FirstOrDefault();
                         if ((tokenNonceClaim == null) || (string.IsNullOrWhiteSpace(tokenNonceClaim.Value)) || (!tokenNonceClaim.Value.Equals(nonce, StringComparison.Ordinal)))
                         {
                             nonceValid = false;
@@ -361,6 +362,11 @@ internal sealed class LogonForm : XtraForm
                                 errMsg = "Cannot find email";
                                 errDescription = "No email received in authentication token!";
                             }
+                        }
+                        else if (tokenResponse.IsError)
+                        {
+                            errMsg = "Authorization error.";
+                            errDescription = tokenResponse.ErrorDescription ?? tokenResponse.Error;
                         }
                         else
                         {

@@ -36,7 +36,18 @@ public partial class UpdateForm : XtraForm
                                         "After update application will reload.";
 
         UpdateManager mgr = new UpdateManager(_address);
-        await mgr.DownloadUpdatesAsync(_updateInfo);
+        try
+        {
+            await mgr.DownloadUpdatesAsync(_updateInfo);
+        }
+        catch (Exception ex)
+        {
+            // The dialog has no control box, so a failed download closes it and the program goes on
+            // with the current version.
+            MessageBox.Show(this, "The update could not be downloaded: " + ex.Message, Text, MessageBoxButtons.OK, MessageBoxIcon.Error);
+            Close();
+            return;
+        }
 
         // Runs only after the download completes; it restarts the application, so code placed
         // after it won't run.

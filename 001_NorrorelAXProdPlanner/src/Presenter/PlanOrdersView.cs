@@ -163,14 +163,16 @@ namespace Norrorel.AX.ProdPlanner.Presenter
             var response = new Response();
             var sortedList = GetFilteredOrders(e.SelectedOrderIDs);
 
+            // Each reloaded order takes the place of the view's order, and every order's messages
+            // are shown. An order the service does not return stays as it was.
             for (int i = 0; i < sortedList.Count; i++)
             {
-                sortedList[i] = Service.GetOrderWithLines(sortedList[i], true, out response);
-            }
+                mView.Orders[mView.Orders.IndexOf(sortedList[i])] = Service.GetOrderWithLines(sortedList[i], true, out response) ?? sortedList[i];
 
-            foreach (var m in response.Messages)
-            {
-                mView.Messages.Add(m);
+                foreach (var m in response.Messages)
+                {
+                    mView.Messages.Add(m);
+                }
             }
         }
 
