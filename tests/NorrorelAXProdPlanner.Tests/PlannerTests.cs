@@ -73,7 +73,7 @@ namespace Norrorel.AX.ProdPlanner.Tests
             Assert.Equal(2, scheduler.Storage.Appointments.Single(a => a.Subject == "103").CustomFields["LinkGroupIndex"]);
             Assert.Equal(DateTime.Today, form.CalendarFirstDate);
             Assert.Equal(DateTime.Today.AddDays(13), form.CalendarLastDate);
-            Assert.Equal(7, form.HolidayWokingDays.Count);
+            Assert.Equal(7, form.HolidayWorkingDays.Count);
             Assert.Contains("Last refresh", Ui.Find<System.Windows.Forms.Label>(form, "lblStatus").Text);
         });
 

@@ -255,7 +255,7 @@ internal sealed class LogonForm : XtraForm
 
     async Task WebView21_NavigationStarting(object sender, CoreWebView2NavigationStartingEventArgs e)
     {
-        string sRedirecUri = string.Format(CultureInfo.InvariantCulture, SubscriptionParameters.B2CRedirectUri, settings.TenantName);
+        string sRedirectUri = string.Format(CultureInfo.InvariantCulture, SubscriptionParameters.B2CRedirectUri, settings.TenantName);
         Uri uri = new(e.Uri);
         string errDescr = HttpUtility.ParseQueryString(uri.Query).Get("error_description");
         // An error description starting with this code, in any letter case, is not shown to the
@@ -269,7 +269,7 @@ internal sealed class LogonForm : XtraForm
             // Only navigations to the redirect URI are handled, matched as a case-insensitive
             // prefix. All other navigations, including the sign-in pages themselves, pass through
             // untouched.
-            if (uri.AbsoluteUri.StartsWith(sRedirecUri, true, CultureInfo.InvariantCulture))
+            if (uri.AbsoluteUri.StartsWith(sRedirectUri, true, CultureInfo.InvariantCulture))
             {
                 // The authorization code is redeemed only while the sign-in policy is active. Any
                 // other policy reaching the redirect URI sends the user back to sign-in.
@@ -294,7 +294,7 @@ internal sealed class LogonForm : XtraForm
                             Address = azureB2CTokenUri,
                             ClientId = clientId,
                             Code = authorizationCode,
-                            RedirectUri = sRedirecUri
+                            RedirectUri = sRedirectUri
                         };
                         TokenResponse tokenResponse = await client.RequestAuthorizationCodeTokenAsync(requester);
 

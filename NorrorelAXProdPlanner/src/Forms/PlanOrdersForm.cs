@@ -36,7 +36,7 @@ namespace Norrorel.AX.ProdPlanner.Forms
 
         public event EventHandler Loadd365Settings;
         public event EventHandler<EventArgs> LoadProdOrders;
-        public event EventHandler<EventArgs> RefershOrders;
+        public event EventHandler<EventArgs> RefreshOrders;
         public event EventHandler SaveProdOrders;
         public event EventHandler<EventArgs> LoadCalendar;
         public event EventHandler<SelectedOrdersIDEventArgs> GroupProdOrders;
@@ -62,7 +62,7 @@ namespace Norrorel.AX.ProdPlanner.Forms
             BasePresenter.Settings = Utils.Settings.AppSettings;
             BasePresenter.Service = tenant.D365 == null ? new DefaultConnector() : new D365Connector(tenant.D365);
 
-            AddButton("btnRefresh", "Refresh", () => RefershOrders?.Invoke(this, EventArgs.Empty));
+            AddButton("btnRefresh", "Refresh", () => RefreshOrders?.Invoke(this, EventArgs.Empty));
             AddButton("btnSave", "Save", () => SaveProdOrders?.Invoke(this, EventArgs.Empty));
             AddButton("btnGroup", "Group", () => GroupProdOrders?.Invoke(this, SelectedIds()));
             AddButton("btnUngroup", "Ungroup", () => UngroupProdOrders?.Invoke(this, SelectedIds()));
@@ -103,7 +103,7 @@ namespace Norrorel.AX.ProdPlanner.Forms
         public string UserIdentifier { get; }
         public IList<OutputMessage> Messages { get { return messages; } }
         public List<WorkingDay> Calendar { get; set; }
-        public List<WorkingDay> HolidayWokingDays { get; set; }
+        public List<WorkingDay> HolidayWorkingDays { get; set; }
         public DateTime CalendarFirstDate { get { return calendarFirst; } set { calendarFirst = value; ShowStatus(); } }
         public DateTime CalendarLastDate { get { return calendarLast; } set { calendarLast = value; ShowStatus(); } }
         public List<string> LinkGroupIds { get; set; }

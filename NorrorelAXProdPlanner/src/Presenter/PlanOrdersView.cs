@@ -54,8 +54,8 @@ namespace Norrorel.AX.ProdPlanner.Presenter
             mView.ReloadBOM += new EventHandler<SelectedOrdersIDEventArgs>(mView_ReloadBOM);
             mView.CheckStock += new EventHandler<SelectedOrdersIDEventArgs>(mView_CheckStock);
             mView.Print += new EventHandler<SelectedOrdersIDEventArgs>(mView_Print);
-            mView.RefershOrders += new EventHandler<EventArgs>(mView_RefershOrders);
-            mView.ChangeBatches += new EventHandler<SelectedOrderEventArgs>(mView_ChangeBathes);
+            mView.RefreshOrders += new EventHandler<EventArgs>(mView_RefreshOrders);
+            mView.ChangeBatches += new EventHandler<SelectedOrderEventArgs>(mView_ChangeBatches);
             mView.DelayOrders += new EventHandler<DelayOrderEventArgs>(MView_DelayOrders);
         }
 
@@ -110,7 +110,7 @@ namespace Norrorel.AX.ProdPlanner.Presenter
         /// The edited order is taken out of the view and the service's returned order is appended
         /// in its place, so it moves to the end of the list.
         /// </summary>
-        private void mView_ChangeBathes(object sender, SelectedOrderEventArgs e)
+        private void mView_ChangeBatches(object sender, SelectedOrderEventArgs e)
         {
             var response = new Response();
             mView.Orders.Remove(mView.Orders.FirstOrDefault(x => x.OrderId == e.Order.OrderId));
@@ -220,8 +220,8 @@ namespace Norrorel.AX.ProdPlanner.Presenter
 
         /// <summary>
         /// The calendar spans the earliest to the latest day returned, for example days 1 to 14
-        /// when fourteen days come back. Days that are not opened become HolidayWokingDays. With no
-        /// days, a one week range from now and an empty calendar are used, and HolidayWokingDays is
+        /// when fourteen days come back. Days that are not opened become HolidayWorkingDays. With no
+        /// days, a one week range from now and an empty calendar are used, and HolidayWorkingDays is
         /// left unchanged.
         /// </summary>
         private async void mView_LoadCalendar(object sender, EventArgs e)
@@ -235,7 +235,7 @@ namespace Norrorel.AX.ProdPlanner.Presenter
                 mView.CalendarLastDate = workingDays.Max(w => w.Day);
                 mView.Calendar = workingDays;
 
-                mView.HolidayWokingDays = workingDays.Where(w => !w.Opened).ToList();
+                mView.HolidayWorkingDays = workingDays.Where(w => !w.Opened).ToList();
             }
             else
             {
@@ -400,7 +400,7 @@ namespace Norrorel.AX.ProdPlanner.Presenter
             return groupIds;
         }
 
-        private async void mView_RefershOrders(object sender, EventArgs e)
+        private async void mView_RefreshOrders(object sender, EventArgs e)
         {
             await LoadProdOrders();
         }

@@ -13,7 +13,7 @@ namespace Norrorel.AX.ProdPlanner.UI
     {
         event EventHandler Loadd365Settings;
         event EventHandler<EventArgs> LoadProdOrders;
-        event EventHandler<EventArgs> RefershOrders;
+        event EventHandler<EventArgs> RefreshOrders;
         event EventHandler SaveProdOrders;
         event EventHandler<EventArgs> LoadCalendar;
         event EventHandler<SelectedOrdersIDEventArgs> GroupProdOrders;
@@ -32,7 +32,7 @@ namespace Norrorel.AX.ProdPlanner.UI
         IList<OutputMessage> Messages { get; }
         List<Mixer> Mixers { get; set; }
         List<WorkingDay> Calendar { get; set; }
-        List<WorkingDay> HolidayWokingDays { get; set; }
+        List<WorkingDay> HolidayWorkingDays { get; set; }
         DateTime CalendarFirstDate { get; set; }
         DateTime CalendarLastDate { get; set; }
         List<string> LinkGroupIds { get; set; }
