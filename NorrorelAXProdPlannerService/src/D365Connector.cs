@@ -360,8 +360,6 @@ namespace Norrorel.AX.ProdPlanner.Service
         /// </summary>
         public bool SaveProdOrders(List<ProductionOrder> prodOrders)
         {
-            using var emptyContent = new StringContent("", Encoding.UTF8, "application/json");
-
             // Saving order(s) in state changed only
             List<ProductionOrder> ordersToSave = prodOrders.Where(x => x.State == ChangeStatus.Changed).ToList();
 
@@ -405,8 +403,6 @@ namespace Norrorel.AX.ProdPlanner.Service
         /// </summary>
         public bool SaveProdOrder(ProductionOrder prodOrder, out Response axResponse)
         {
-            using var emptyContent = new StringContent("", Encoding.UTF8, "application/json");
-
             ProdOrder prodOrdersToSave = new ProdOrder();
             prodOrdersToSave.AddProdOrder(prodOrder);
 
@@ -559,8 +555,7 @@ namespace Norrorel.AX.ProdPlanner.Service
         }
 
         /// <summary>
-        /// The stopwatch result is never read. An empty body yields false, because default(bool) is
-        /// false.
+        /// An empty body yields false, because default(bool) is false.
         /// </summary>
         public bool CheckStock(List<ProductionOrder> prodOrders, out Response axResponse)
         {
@@ -571,12 +566,7 @@ namespace Norrorel.AX.ProdPlanner.Service
 
             using var jsonContent = new StringContent(JsonSerializer.Serialize(new { prodOrder = prodOrder }), Encoding.UTF8, "application/json");
 
-            var s = new System.Diagnostics.Stopwatch();
-            s.Start();
-
             bool result = ExecutePostRequest<bool>("checkStock", jsonContent);
-
-            s.Stop();
 
             axResponse = ExecutePostRequest<Response>("getResponse", emptyContent);
 
@@ -596,14 +586,9 @@ namespace Norrorel.AX.ProdPlanner.Service
 
             using var jsonContent = new StringContent(JsonSerializer.Serialize(new { prodOrder = prodOrder }), Encoding.UTF8, "application/json");
 
-            var s = new System.Diagnostics.Stopwatch();
-            s.Start();
-
             ProductionOrder? checkRes = ExecutePostRequest<ProductionOrder>("checkReleaseCode", jsonContent);
 
             axResponse = ExecutePostRequest<Response>("getResponse", emptyContent);
-
-            s.Stop();
 
             return checkRes.Released;
         }
@@ -710,9 +695,7 @@ namespace Norrorel.AX.ProdPlanner.Service
 
             try
             {
-                string version = ExecutePostRequest<string>("getAXVersion", jsonContent);
-
-                return version;
+                return ExecutePostRequest<string>("getAXVersion", jsonContent);
             }
             catch (Exception ex)
             {

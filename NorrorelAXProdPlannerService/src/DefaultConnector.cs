@@ -571,7 +571,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             axResponse = new Response();
             axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"GetStockForMixer {mixerId}" });
 
-            var _ret = new MixerStock() { MixerId = mixerId, Stock = { 
+            return new MixerStock() { MixerId = mixerId, Stock = { 
                 new StockLine { ItemId = "Item1", ItemName = "Item name 1",  StockLineType= LineType.Fabrica,PalletId ="Pallet1", Qty=1000},
                 new StockLine { ItemId = "Item2", ItemName = "Item name 2", StockLineType = LineType.Fabrica, PalletId ="Pallet2", Qty=2000},
                 new StockLine { ItemId = "Item3", ItemName = "Item name 3", StockLineType = LineType.Fabrica, PalletId ="Pallet3", Qty=3000},
@@ -582,8 +582,6 @@ namespace Norrorel.AX.ProdPlanner.Service
                 new StockLine { ItemId = "Item8", ItemName = "Item name 8", StockLineType = LineType.Exterior, PalletId ="Pallet8", Qty=7001},
                 new StockLine { ItemId = "Item9", ItemName = "Item name 9", StockLineType = LineType.Exterior, PalletId ="Pallet9", Qty=7002},
             } };
-
-           return _ret;
         }
 
         public bool PrintLabelCarton(string prodId, out Response axResponse)
@@ -632,7 +630,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             axResponse = new Response();
             axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"RequestForPallets {pallets.MixerId}" });
 
-            var _ret = new List<StockLine>()
+            return new List<StockLine>()
             {
                 new StockLine { ItemId = "Item1", FromLocation="aaa", ToLocation="bbb", ItemName = "Item name 1",  StockLineType= LineType.Fabrica,PalletId ="Pallet1", Qty=1000},
                 new StockLine { ItemId = "Item2", ItemName = "Item name 2", StockLineType = LineType.Fabrica, PalletId ="Pallet2", Qty=2000},
@@ -644,8 +642,6 @@ namespace Norrorel.AX.ProdPlanner.Service
                 new StockLine { ItemId = "Item8", ItemName = "Item name 8", StockLineType = LineType.Exterior, PalletId ="Pallet8", Qty=7001},
                 new StockLine { ItemId = "Item9", ItemName = "Item name 9", StockLineType = LineType.Exterior, PalletId ="Pallet9", Qty=7002},
             };
-
-            return _ret;
         }
 
         /// <summary>

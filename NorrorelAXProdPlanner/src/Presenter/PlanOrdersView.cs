@@ -323,8 +323,7 @@ namespace Norrorel.AX.ProdPlanner.Presenter
             {
                 // The splash is hidden in finally, so it also closes when reading fails.
                 mView.ShowSplashScreen = true;
-                var response = new Response();
-                var orders = (List<ProductionOrder>)await GetOrders();
+                var orders = await GetOrders();
                 // Link group indexes are set on the orders before the list is handed to the view.
                 mView.LinkGroupIds = GetLinkGroupIds(orders);
                 mView.Orders = orders;

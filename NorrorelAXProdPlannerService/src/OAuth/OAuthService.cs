@@ -125,9 +125,7 @@ namespace Norrorel.AX.ProdPlanner.Service.OAuth
             string res = await resultMsg.Content.ReadAsStringAsync();
 
             // The result can still be null if the body deserialises to null.
-            OAuthToken? oAuthToken = JsonSerializer.Deserialize<OAuthToken>(res);
-
-            return oAuthToken;
+            return JsonSerializer.Deserialize<OAuthToken>(res);
         }
 
 
