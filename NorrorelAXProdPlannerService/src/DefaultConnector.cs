@@ -78,7 +78,7 @@ namespace Norrorel.AX.ProdPlanner.Service
                 ItemCategory = "cat1",
                 LoadingDate = DateTime.Now.AddDays(3),
                 Name = "ana are mere3",
-                ProdStatus = 0,
+                ProdStatus = (int)Enums.ProdStatus.Created,
                 State = ChangeStatus.NONE,
                 Exported = true,
                 GroupId = "1",
@@ -108,7 +108,7 @@ namespace Norrorel.AX.ProdPlanner.Service
                 ItemCategory = "cat1",
                 LoadingDate = DateTime.Now.AddDays(3),
                 Name = "ana are mere3",
-                ProdStatus = 1,
+                ProdStatus = (int)Enums.ProdStatus.Estimated,
                 State = ChangeStatus.NONE,
                 Exported = false,
                 GroupId = "1",
@@ -134,7 +134,7 @@ namespace Norrorel.AX.ProdPlanner.Service
                 ItemCategory = "cat1",
                 LoadingDate = DateTime.Now.AddDays(3),
                 Name = "ana are mere3",
-                ProdStatus = 2,
+                ProdStatus = (int)Enums.ProdStatus.Scheduled,
                 State = ChangeStatus.NONE,
                 Exported = false,
                 GroupId = "2",
@@ -161,7 +161,7 @@ namespace Norrorel.AX.ProdPlanner.Service
                 ItemCategory = "cat1",
                 LoadingDate = DateTime.Now.AddDays(3),
                 Name = "ana are mere3",
-                ProdStatus = 4,
+                ProdStatus = (int)Enums.ProdStatus.Started,
                 State = ChangeStatus.NONE,
                 Exported = true,
                 GroupId = "2",
@@ -187,7 +187,7 @@ namespace Norrorel.AX.ProdPlanner.Service
                 ItemCategory = "cat1",
                 LoadingDate = DateTime.Now.AddDays(3),
                 Name = "ana are mere3",
-                ProdStatus = 5,
+                ProdStatus = (int)Enums.ProdStatus.Finished,
                 State = ChangeStatus.NONE,
                 Exported = true,
                 GroupId = "2",
@@ -247,9 +247,9 @@ namespace Norrorel.AX.ProdPlanner.Service
 
 
 
-            // ErrorLevel 0 appears only here; every other method reports ErrorLevel 1.
+            // ErrorLevel.None appears only here; every other method reports ErrorLevel.Info.
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 0, Message = "ReadProdOrders" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.None, Message = "ReadProdOrders" });
             return prodOrder.ProdOrderList;
         }
 
@@ -277,7 +277,7 @@ namespace Norrorel.AX.ProdPlanner.Service
         public bool DeleteProductionOrder(string orderId, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"DeleteProductionOrder {orderId}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"DeleteProductionOrder {orderId}" });
             return true;
         }
 
@@ -382,7 +382,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             p2.EndDate = DateTime.Now.AddHours(1);
             ret.Add(p2);
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "SplitProdOrder" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "SplitProdOrder" });
             return ret;
         }
 
@@ -400,7 +400,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             prodOrder.BatchId = "100000000";
             prodOrder.Description = "SAVED";
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "SaveProdOrder" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "SaveProdOrder" });
             return true;  
         }
 
@@ -419,7 +419,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             ret.EndDate = prodOrders[prodOrders.Count-1].EndDate;
             ret.MixerId = "2";
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "Grupped" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "Grupped" });
             return ret;
         }
 
@@ -435,7 +435,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             }
             
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "Released" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "Released" });
             return prodOrders; 
         }
 
@@ -446,7 +446,7 @@ namespace Norrorel.AX.ProdPlanner.Service
             orders.Add(new ProductionOrder() { OrderId = "1002", Description = "new2" });
 
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "UngroupOrder" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "UngroupOrder" });
             return orders;
         }
 
@@ -465,7 +465,7 @@ namespace Norrorel.AX.ProdPlanner.Service
                 order.Lines.Add(new ProductionOrderLine() { ItemId = "2", ItemName = "Sample22", ItemType = ItemType.Consumable, PerSeries = 100, Qty = 2000, SizeId = "s1", UOM = "kg" });
                 order.Lines.Add(new ProductionOrderLine() { ItemId = "3", ItemName = "Sample333", ItemType = ItemType.Consumable, PerSeries = 100, Qty = 3000, SizeId = "x", UOM = "T" });
                 order.Lines.Add(new ProductionOrderLine() { ItemId = "4", ItemName = "Sample 4444", ItemType = ItemType.Consumable, PerSeries = 100, Qty = 4000, SizeId = "s1", UOM = "T" });
-                axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "GetOrderWithLines" });
+                axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "GetOrderWithLines" });
             }
             else
 
@@ -480,7 +480,7 @@ namespace Norrorel.AX.ProdPlanner.Service
                 }
 
                 order.Lines.Add(new ProductionOrderLine() { ItemId = "11", ItemName="A new Item from new bom", ItemType=ItemType.Consumable, PerSeries=100, Qty=1000, SizeId="s1", UOM="T" });
-                axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "Reload BOM" });
+                axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "Reload BOM" });
 
             } 
 
@@ -494,14 +494,14 @@ namespace Norrorel.AX.ProdPlanner.Service
         public bool CheckStock(List<ProductionOrder> prodOrders, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "CheckStock" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "CheckStock" });
             return false;
         }
 
         public void PrintBOM(string orderId, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "PRINT" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "PRINT" });
         }
 
         /// <summary>
@@ -514,13 +514,13 @@ namespace Norrorel.AX.ProdPlanner.Service
 
             foreach (SubOrder so in order.SubOrders)
             {
-                axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"{so.OrderId}  {so.Qty} State= {so.Status}" });
+                axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"{so.OrderId}  {so.Qty} State= {so.Status}" });
                 so.OrderId = so.OrderId + " saved";
                  
 
             }
 
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "ChangeBatchSizes" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "ChangeBatchSizes" });
             return order;
         }
 
@@ -530,7 +530,7 @@ namespace Norrorel.AX.ProdPlanner.Service
         public bool CheckReleaseCode(List<ProductionOrder> prodOrders, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "CheckReleaseCode" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "CheckReleaseCode" });
             return false;
         }
 
@@ -541,7 +541,7 @@ namespace Norrorel.AX.ProdPlanner.Service
         public ProductionOrder StartProductionOrder(ProductionOrder order, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "StartProductionOrder" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "StartProductionOrder" });
             return order;
         }
 
@@ -551,14 +551,14 @@ namespace Norrorel.AX.ProdPlanner.Service
         public bool RestPallet(string mixerId, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = "RestPallet" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = "RestPallet" });
             return false;
         }
 
         public bool StartProductionOrder(string orderId, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"StartProductionOrder {orderId}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"StartProductionOrder {orderId}" });
             return true;
         }
 
@@ -569,7 +569,7 @@ namespace Norrorel.AX.ProdPlanner.Service
         public MixerStock GetStockForMixer(string mixerId, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"GetStockForMixer {mixerId}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"GetStockForMixer {mixerId}" });
 
             return new MixerStock() { MixerId = mixerId, Stock = { 
                 new StockLine { ItemId = "Item1", ItemName = "Item name 1",  StockLineType= LineType.Fabrica,PalletId ="Pallet1", Qty=1000},
@@ -587,21 +587,21 @@ namespace Norrorel.AX.ProdPlanner.Service
         public bool PrintLabelCarton(string prodId, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"PrintLabelCarton {prodId}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"PrintLabelCarton {prodId}" });
             return true;
         }
 
         public bool PrintBigLabel(string prodId, string userId, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"PrintBigLabel:{prodId} user: {userId}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"PrintBigLabel:{prodId} user: {userId}" });
             return true;
         }
 
         public bool RequestForPallet(string orderId, string mixerId,  out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"Request For Pallets: order{orderId} mixer: {mixerId}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"Request For Pallets: order{orderId} mixer: {mixerId}" });
             return true;
 
         }
@@ -609,14 +609,14 @@ namespace Norrorel.AX.ProdPlanner.Service
         public bool ProvisionPallets(string itemId,string mixerid, double newQty, string sizeId, string prodId, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"Provision pallets: item {itemId} mixer ={mixerid}  Qty ={newQty}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"Provision pallets: item {itemId} mixer ={mixerid}  Qty ={newQty}" });
             return true;
         }
 
         public bool ChangePalletQty(StockLine item, string mixerId, double newQty, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"ChangePalletQty : item {item.ItemId}  Qty ={newQty}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"ChangePalletQty : item {item.ItemId}  Qty ={newQty}" });
             return true;
         }
 
@@ -628,7 +628,7 @@ namespace Norrorel.AX.ProdPlanner.Service
         List<StockLine> IAXConnector.RequestForPallets(PalletsDTO pallets, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"RequestForPallets {pallets.MixerId}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"RequestForPallets {pallets.MixerId}" });
 
             return new List<StockLine>()
             {
@@ -651,7 +651,7 @@ namespace Norrorel.AX.ProdPlanner.Service
         bool IAXConnector.TransferPallets(PalletsDTO pallets, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"TransferPallets {pallets.MixerId}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"TransferPallets {pallets.MixerId}" });
             return true;
         }
 
@@ -662,14 +662,14 @@ namespace Norrorel.AX.ProdPlanner.Service
         public bool SendPalletBack(StockLine item, string mixerId,out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"TransferPallets {mixerId}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"TransferPallets {mixerId}" });
             return true;
         }
 
         public bool CancelPalletTransport(StockLine item, string mixerId, out Response axResponse)
         {
             axResponse = new Response();
-            axResponse.AddMessage(new OutputMessage { ErrorLevel = 1, Message = $"CancelPalletTransport {mixerId}" });
+            axResponse.AddMessage(new OutputMessage { ErrorLevel = (int)ErrorLevel.Info, Message = $"CancelPalletTransport {mixerId}" });
             return true;
         }
     }
