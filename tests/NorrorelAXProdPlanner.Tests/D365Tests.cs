@@ -13,7 +13,7 @@ using Xunit;
 namespace Norrorel.AX.ProdPlanner.Tests
 {
     /// <summary>
-    /// The planner jobs through D365Connector against the stand-in directory and ERP service.
+    /// Planning through D365Connector against the stand-in directory and ERP service.
     /// </summary>
     public sealed class D365Tests : IDisposable
     {

@@ -13,7 +13,7 @@ using Xunit;
 namespace Norrorel.AX.ProdPlanner.Tests
 {
     /// <summary>
-    /// The planner jobs through the main window on the demo connector, as a signed-in user with a
+    /// Planning through the main window on the demo connector, as a signed-in user with a
     /// tenant that has no D365 settings.
     /// </summary>
     public class PlannerTests
