@@ -173,6 +173,15 @@ namespace Norrorel.AX.ProdPlanner.Tests
         });
 
         [Fact]
+        public void GroupUngroupAndChangeBatchesDoNothingWithoutSelection() => Ui.Run(() =>
+        {
+            var form = OpenPlanner();
+            var before = form.Orders.ToList();
+            foreach (var button in new[] { "btnGroup", "btnUngroup", "btnChangeBatches" }) Click(form, button);
+            Assert.Equal(before, form.Orders);
+        });
+
+        [Fact]
         public void UngroupReplacesTheGroupWithItsOrders() => Ui.Run(() =>
         {
             var form = OpenPlanner();

@@ -64,14 +64,14 @@ namespace Norrorel.AX.ProdPlanner.Forms
 
             AddButton("btnRefresh", "Refresh", () => RefreshOrders?.Invoke(this, EventArgs.Empty));
             AddButton("btnSave", "Save", () => SaveProdOrders?.Invoke(this, EventArgs.Empty));
-            AddButton("btnGroup", "Group", () => GroupProdOrders?.Invoke(this, SelectedIds()));
-            AddButton("btnUngroup", "Ungroup", () => UngroupProdOrders?.Invoke(this, SelectedIds()));
+            AddButton("btnGroup", "Group", () => { if (SelectedOrder() != null) GroupProdOrders?.Invoke(this, SelectedIds()); });
+            AddButton("btnUngroup", "Ungroup", () => { if (SelectedOrder() != null) UngroupProdOrders?.Invoke(this, SelectedIds()); });
             AddButton("btnRelease", "Release", () => ReleaseProdOrders?.Invoke(this, SelectedIds()));
             AddButton("btnSplit", "Split", SplitSelected);
             AddButton("btnReloadBOM", "Reload BOM", () => ReloadBOM?.Invoke(this, SelectedIds()));
             AddButton("btnCheckStock", "Check stock", () => CheckStock?.Invoke(this, SelectedIds()));
             AddButton("btnPrint", "Print", () => Print?.Invoke(this, SelectedIds()));
-            AddButton("btnChangeBatches", "Change batches", () => ChangeBatches?.Invoke(this, new SelectedOrderEventArgs { Order = SelectedOrder() }));
+            AddButton("btnChangeBatches", "Change batches", () => { if (SelectedOrder() != null) ChangeBatches?.Invoke(this, new SelectedOrderEventArgs { Order = SelectedOrder() }); });
             AddButton("btnMoveOrders", "Move orders", MoveOrders);
             AddButton("btnAbout", "About", () => { using (var about = new AboutBox()) about.ShowDialog(this); });
 
